@@ -115,10 +115,9 @@ namespace ZenviNo
         /// </summary>
         internal void LoadFrom()
         {
+            UI_DataCode.Instance.Modelselect.Items.Clear();
             for (int i = 0; i < DataCodelname.Count; i++)
             {
-                // Names are appended without clearing first, so calling this twice lists each
-                // model twice.
                 UI_DataCode.Instance.Modelselect.Items.Add(DataCodelname[i]);
             }
             UI_DataCode.Instance.cNumericUpDown6.Value = CheckNum;
@@ -222,9 +221,8 @@ namespace ZenviNo
                 GenParamNameGS1AztecCode = GS1AztecCodeID.QueryDataCode2dParams("get_model_params");
                 ModelBeforeTrainingGS1AztecCode = GS1AztecCodeID.GetDataCode2dParam(GenParamNameGS1AztecCode);
 
-                // Only the "all types" mode reads the sample image and trains. When individual
-                // types are ticked, models are only created and their default parameters read, and
-                // nothing is saved.
+                // Only the "all types" mode reads the sample image and trains. Ticked single types
+                // are saved untrained, with their default parameters.
                 outputImage.ReadImage(imageDirectoryPath);
 
                 // Training tries one symbology after another on the same image and stops being
@@ -241,116 +239,152 @@ namespace ZenviNo
                     DataCodelname.Add("模板." + randnum());
                     UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
                 }
-                // From here on each fallback writes and registers its model even when its own
-                // search found nothing. This continues until some symbology decodes.
+                // Each fallback is tried until some symbology decodes, and keeps its model only
+                // when its own search decoded.
                 if (DecodedDataStrings.Length == 0)
                 {
 
                     m_SymbolXLDs = QRCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    QRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        QRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = MicroQRCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = PDF417ID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    PDF417ID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        PDF417ID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = AztecCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    AztecCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        AztecCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = GS1DataMatrixID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = GS1QRCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = GS1AztecCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
-                    GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    if (DecodedDataStrings.Length > 0)
+                    {
+                        GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                        DataCodelname.Add("模板." + randnum());
+                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    }
 
                 }
 
             }
             else
             {
+                // Each ticked model is written and registered the way the all-types branch does.
+                void SaveModel(HDataCode2D model)
+                {
+                    model.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                    DataCodelname.Add("模板." + randnum());
+                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                }
                 if (UI_DataCode.Instance.DataMatrixECC200.Checked)
                 {
                     DataMatrixECC200ID.CreateDataCode2dModel("Data Matrix ECC 200", new HTuple(), new HTuple());
                     GenParamNameECC200 = DataMatrixECC200ID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingECC200 = DataMatrixECC200ID.GetDataCode2dParam(GenParamNameECC200);
+                    SaveModel(DataMatrixECC200ID);
                 }
                 if (UI_DataCode.Instance.QRCode.Checked)
                 {
                     QRCodeID.CreateDataCode2dModel("QR Code", new HTuple(), new HTuple());
                     GenParamNameQRCode = QRCodeID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingQRCode = QRCodeID.GetDataCode2dParam(GenParamNameQRCode);
+                    SaveModel(QRCodeID);
                 }
                 if (UI_DataCode.Instance.MicroQRCode.Checked)
                 {
                     MicroQRCodeID.CreateDataCode2dModel("Micro QR Code", new HTuple(), new HTuple());
                     GenParamNameMicroQRCode = MicroQRCodeID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingMicroQRCode = MicroQRCodeID.GetDataCode2dParam(GenParamNameMicroQRCode);
+                    SaveModel(MicroQRCodeID);
                 }
                 if (UI_DataCode.Instance.PDF417.Checked)
                 {
                     PDF417ID.CreateDataCode2dModel("PDF417", new HTuple(), new HTuple());
                     GenParamNamePDF417 = PDF417ID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingPDF417 = PDF417ID.GetDataCode2dParam(GenParamNamePDF417);
+                    SaveModel(PDF417ID);
                 }
                 if (UI_DataCode.Instance.AztecCode.Checked)
                 {
                     AztecCodeID.CreateDataCode2dModel("Aztec Code", new HTuple(), new HTuple());
                     GenParamNameAztecCode = AztecCodeID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingAztecCode = AztecCodeID.GetDataCode2dParam(GenParamNameAztecCode);
+                    SaveModel(AztecCodeID);
                 }
                 if (UI_DataCode.Instance.GS1DataMatrix.Checked)
                 {
                     GS1DataMatrixID.CreateDataCode2dModel("GS1 DataMatrix", new HTuple(), new HTuple());
                     GenParamNameGS1DataMatrix = GS1DataMatrixID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingGS1DataMatrix = GS1DataMatrixID.GetDataCode2dParam(GenParamNameGS1DataMatrix);
+                    SaveModel(GS1DataMatrixID);
                 }
                 if (UI_DataCode.Instance.GS1QRCode.Checked)
                 {
                     GS1QRCodeID.CreateDataCode2dModel("GS1 QR Code", new HTuple(), new HTuple());
                     GenParamNameGS1QRCode = GS1QRCodeID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingGS1QRCode = GS1QRCodeID.GetDataCode2dParam(GenParamNameGS1QRCode);
+                    SaveModel(GS1QRCodeID);
                 }
                 if (UI_DataCode.Instance.GS1AztecCode.Checked)
                 {
                     GS1AztecCodeID.CreateDataCode2dModel("GS1 Aztec Code", new HTuple(), new HTuple());
                     GenParamNameGS1AztecCode = GS1AztecCodeID.QueryDataCode2dParams("get_model_params");
                     ModelBeforeTrainingGS1AztecCode = GS1AztecCodeID.GetDataCode2dParam(GenParamNameGS1AztecCode);
+                    SaveModel(GS1AztecCodeID);
                 }
             }
 
