@@ -97,7 +97,7 @@ namespace HalconDotNet
                 foreach (string polarity in polarities)
                 {
                     int count = strings.Count;
-                    Search(reader, polarity == "light_on_dark" ? source.invert() : source, new Rectangle(0, 0, source.Width, source.Height), 3);
+                    Search(reader, polarity == "light_on_dark" ? source.invert() : source);
                     if (strings.Count > count)
                         decoded.Add(polarity);
                 }
@@ -119,23 +119,44 @@ namespace HalconDotNet
         }
 
         /// <summary>
-        /// 在区域内查找；ZXing 在一块图中只能定位一个 Data Matrix 或 Aztec 码，找不到时分成两块重叠的子区域再找
+        /// 在整图和每个暗色块周围查找：ZXing 在一块图中只能定位一个 Data Matrix 或 Aztec 码
         /// </summary>
-        void Search(BarcodeReader reader, LuminanceSource source, Rectangle rect, int depth)
+        void Search(BarcodeReader reader, LuminanceSource source)
         {
-            Result[] results = reader.DecodeMultiple(source.crop(rect.X, rect.Y, rect.Width, rect.Height));
-            if (results != null)
-            {
-                foreach (Result result in results)
-                    Add(result, rect.Location);
-                return;
-            }
-            if (depth == 0)
-                return;
-            bool wide = rect.Width >= rect.Height;
-            int width = wide ? rect.Width * 3 / 5 : rect.Width, height = wide ? rect.Height : rect.Height * 3 / 5;
-            Search(reader, source, new Rectangle(rect.X, rect.Y, width, height), depth - 1);
-            Search(reader, source, new Rectangle(rect.Right - width, rect.Bottom - height, width, height), depth - 1);
+            int width = source.Width, cell = Math.Max(8, Math.Min(width, source.Height) / 40), rows = source.Height / cell + 1, cols = width / cell + 1;
+            byte[] luminance = source.Matrix;
+            int threshold = (luminance.Min() + luminance.Max()) / 2;
+            bool[,] dark = new bool[rows, cols];
+            for (int i = 0; i < luminance.Length; i++)
+                dark[i / width / cell, i % width / cell] |= luminance[i] < threshold;
+            List<Rectangle> regions = new List<Rectangle> { new Rectangle(0, 0, width, source.Height) };
+            // 暗格相隔两格以内算作同一块
+            for (int row = 0; row < rows; row++)
+                for (int col = 0; col < cols; col++)
+                {
+                    if (!dark[row, col])
+                        continue;
+                    Rectangle block = new Rectangle(col, row, 1, 1);
+                    Stack<Point> stack = new Stack<Point>(new[] { new Point(col, row) });
+                    dark[row, col] = false;
+                    while (stack.Count > 0)
+                    {
+                        Point p = stack.Pop();
+                        block = Rectangle.Union(block, new Rectangle(p.X, p.Y, 1, 1));
+                        for (int y = Math.Max(0, p.Y - 2); y <= Math.Min(rows - 1, p.Y + 2); y++)
+                            for (int x = Math.Max(0, p.X - 2); x <= Math.Min(cols - 1, p.X + 2); x++)
+                                if (dark[y, x])
+                                {
+                                    dark[y, x] = false;
+                                    stack.Push(new Point(x, y));
+                                }
+                    }
+                    block.Inflate(2, 2);
+                    regions.Add(Rectangle.Intersect(new Rectangle(block.X * cell, block.Y * cell, block.Width * cell, block.Height * cell), regions[0]));
+                }
+            foreach (Rectangle region in regions)
+                foreach (Result result in reader.DecodeMultiple(source.crop(region.X, region.Y, region.Width, region.Height)) ?? new Result[0])
+                    Add(result, region.Location);
         }
 
         /// <summary>
