@@ -156,6 +156,13 @@ namespace ZenviNo
             // Models are kept as "<name>.dcm" files in a folder under the current working
             // directory. Every read, write and delete builds its path from this field.
             DatacodeModel = Path.Combine(Environment.CurrentDirectory, @"DataCodeModel\");
+            // A model is written and registered under the lowest free number.
+            void SaveModel(HDataCode2D model)
+            {
+                model.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
+                DataCodelname.Add("模板." + randnum());
+                UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+            }
             if (m_SymbolXLDs == null)
                 m_SymbolXLDs = new HXLDCont();
             if (DataMatrixECC200ID == null)
@@ -246,90 +253,55 @@ namespace ZenviNo
 
                     m_SymbolXLDs = QRCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        QRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(QRCodeID);
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = MicroQRCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        MicroQRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(MicroQRCodeID);
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = PDF417ID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        PDF417ID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(PDF417ID);
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = AztecCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        AztecCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(AztecCodeID);
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = GS1DataMatrixID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        GS1DataMatrixID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(GS1DataMatrixID);
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = GS1QRCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        GS1QRCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(GS1QRCodeID);
 
                 }
                 if (DecodedDataStrings.Length == 0)
                 {
                     m_SymbolXLDs = GS1AztecCodeID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
                     if (DecodedDataStrings.Length > 0)
-                    {
-                        GS1AztecCodeID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                        DataCodelname.Add("模板." + randnum());
-                        UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                    }
+                        SaveModel(GS1AztecCodeID);
 
                 }
 
             }
             else
             {
-                // Each ticked model is written and registered the way the all-types branch does.
-                void SaveModel(HDataCode2D model)
-                {
-                    model.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
-                }
                 if (UI_DataCode.Instance.DataMatrixECC200.Checked)
                 {
                     DataMatrixECC200ID.CreateDataCode2dModel("Data Matrix ECC 200", new HTuple(), new HTuple());

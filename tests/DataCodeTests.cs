@@ -65,6 +65,14 @@ namespace ZenviNo
             ui.btn_create.PerformClick();
         }
 
+        void CreateTicked(params CheckBox[] types)
+        {
+            ui.Allcheck.Checked = false;
+            foreach (CheckBox type in types)
+                type.Checked = true;
+            ui.btn_create.PerformClick();
+        }
+
         /// <summary>
         /// 选链接：下拉时列出流程中的图像输出
         /// </summary>
@@ -153,10 +161,7 @@ namespace ZenviNo
         public void CreateTickedTypes_SavesEachTickedModel()
         {
             Start(Draw());
-            ui.Allcheck.Checked = false;
-            ui.QRCode.Checked = true;
-            ui.GS1AztecCode.Checked = true;
-            ui.btn_create.PerformClick();
+            CreateTicked(ui.QRCode, ui.GS1AztecCode);
             Assert.Equal(new object[] { "模板.0", "模板.1" }, ui.Modelselect.Items.Cast<object>());
             Assert.Equal(new[] { "GS1 Aztec Code", "QR Code" }, Models);
         }
@@ -165,9 +170,7 @@ namespace ZenviNo
         public void ModelParameters_ReadEditSavePresetDelete()
         {
             Start(Draw());
-            ui.Allcheck.Checked = false;
-            ui.QRCode.Checked = true;
-            ui.btn_create.PerformClick();
+            CreateTicked(ui.QRCode);
             ui.Modelselect.SelectedItem = "模板.0";
             Assert.Equal(18, ui.dataGridView1.Rows.Count);
             Assert.Equal("polarity", ui.dataGridView1.Rows[0].Cells[0].Value);
@@ -206,9 +209,7 @@ namespace ZenviNo
         public void Run_NoCodeFound_ReturnsFalseAndLogsTheError()
         {
             Start(Draw());
-            ui.Allcheck.Checked = false;
-            ui.DataMatrixECC200.Checked = true;
-            ui.btn_create.PerformClick();
+            CreateTicked(ui.DataMatrixECC200);
             Link();
             Assert.False(tool.ExeModule());
             Assert.Contains("ArgumentOutOfRangeException", File.ReadAllText(Path.Combine(dir, "Error.log")));
