@@ -90,7 +90,7 @@ namespace ZenviNo
                 sender = unitCell.GeOutPutParamByName(Linkstring, type);
 
                 // The linked output is cast straight to HImage. A value of another type throws,
-                // and the catch reports it.
+                // and the catch reports it and drops the previous image, so a run cannot reuse it.
                 intputImage = (HImage)sender;
                 if (intputImage != null && intputImage.IsInitialized())
                 {
@@ -107,6 +107,7 @@ namespace ZenviNo
             }
             catch (Exception)
             {
+                intputImage = null;
                 UI_Out.M_instance.Output("获取对象失败", Color.Red);
             }
         }

@@ -203,6 +203,8 @@ namespace ZenviNo
             ui.cNumericUpDown6.Value = 1;
             Assert.True(tool.ExeModule());
             Assert.Single(tool.L_result);
+            tool.Linkstring = "采集图像.其他";
+            Assert.False(tool.ExeModule());
         }
 
         [Fact]
