@@ -134,6 +134,8 @@ namespace ZenviNo
                 dialog.Title = "请选择图像文件路径";
                 dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                 dialog.Filter = "图像文件(*.*)|*.*|图像文件(*.png)|*.png|图像文件(*.jpg)|*.jpg|图像文件(*.tif)|*.tif";
+                // The working directory holds the model folder, so the dialog must not change it.
+                dialog.RestoreDirectory = true;
 
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
