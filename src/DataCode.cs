@@ -437,9 +437,9 @@ namespace ZenviNo
         /// </summary>
         internal void WriteSelctModel()
         {
-            // Exactly the first 18 grid rows are written back as name/value pairs. The grid must
-            // have at least that many rows, or indexing throws.
-            for (int i = 0; i < 18; i++)
+            // Every grid row, one per parameter that ReadSelctModel listed, is written back as a
+            // name/value pair.
+            for (int i = 0; i < UI_DataCode.Instance.dataGridView1.Rows.Count; i++)
             {
                 ReadselctModel.SetDataCode2dParam((string)UI_DataCode.Instance.dataGridView1.Rows[i].Cells[0].Value, (string)UI_DataCode.Instance.dataGridView1.Rows[i].Cells[1].Value);
             }
