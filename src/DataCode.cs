@@ -25,7 +25,7 @@ namespace ZenviNo
         [NonSerialized()]
         private Cthread unitCell;
         [NonSerialized()]
-        private object sender;
+        private object linkedOutput;
         [NonSerialized()]
         private HXLDCont m_SymbolXLDs;
         HDataCode2D DataMatrixECC200ID;
@@ -81,17 +81,14 @@ namespace ZenviNo
         {
             try
             {
-                if (sender == null)
-                    sender = new object();
-
                 //取图像源的线程对象
                 unitCell = GetJoeName();
                 var type = UI_DataCode.Instance.linkControls1.DataType;
-                sender = unitCell.GeOutPutParamByName(Linkstring, type);
+                linkedOutput = unitCell.GeOutPutParamByName(Linkstring, type);
 
                 // The linked output is cast straight to HImage. A value of another type throws,
                 // and the catch reports it and drops the previous image, so a run cannot reuse it.
-                intputImage = (HImage)sender;
+                intputImage = (HImage)linkedOutput;
                 if (intputImage != null && intputImage.IsInitialized())
                 {
                     if (UI_DataCode.Instance.Visible)
