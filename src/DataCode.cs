@@ -506,8 +506,8 @@ namespace ZenviNo
                         UI_Out.M_instance.OutputMsg("未实例，需要重新配置参数", Color.Red);
                         return false;
                     }
-                    HTuple end_val67;
-                    HOperatorSet.CountSeconds(out end_val67);
+                    HTuple startTime;
+                    HOperatorSet.CountSeconds(out startTime);
                     Getimage();
                     if (L_result == null)
                         L_result = new List<DataCodeResult>();
@@ -537,20 +537,16 @@ namespace ZenviNo
                                 datacode.ResultString = (string)DecodedDataStrings[i];
                                 // SelectObj is 1-based, while the tuple index i is 0-based.
                                 datacode.DataXld = new HXLD(m_SymbolXLDs.SelectObj(i + 1));
-                                HTuple Row9, Column9, Type9;
-                                datacode.DataXld.AreaCenterXld(out Row9, out Column9, out Type9);
-                                datacode.DataRow = Row9;
-                                datacode.DataCol = Column9;
-                                datacode.DatacodeType = Type9;
+                                HTuple row, column, pointOrder;
+                                datacode.DataXld.AreaCenterXld(out row, out column, out pointOrder);
+                                datacode.DataRow = row;
+                                datacode.DataCol = column;
+                                datacode.DatacodeType = pointOrder;
                                 HTuple  Angle;
-                                HOperatorSet.TupleSelect(Orientation, (HTuple)i, out Angle);
+                                HOperatorSet.TupleSelect(Orientation, i, out Angle);
                                 datacode.DataAngle = Angle;
                                 L_result.Add(datacode);
-                                double row7 = (double)Row9;
-                                double col7 = (double)Column9;
-                                int Int7 = (int)row7;
-                                int Int8 = (int)col7;
-                                UI_DataCode.Instance.hWindow_Final1.ShowString(Int7, Int8, Colors, 100, "mono", datacode.ResultString);
+                                UI_DataCode.Instance.hWindow_Final1.ShowString((int)datacode.DataRow, (int)datacode.DataCol, Colors, 100, "mono", datacode.ResultString);
                             }
                             if (D_stringAndRegion == null)
                                 D_stringAndRegion = new Dictionary<string, HObject>();
@@ -617,15 +613,15 @@ namespace ZenviNo
                     AddOutPutParam("位置X", DataType.Double.ToString(), L_result[0].DataRow);
                     AddOutPutParam("位置Y", DataType.Double.ToString(), L_result[0].DataCol);
                     AddOutPutParam("角度", DataType.Double.ToString(), L_result[0].DataAngle);
-                    HTuple end_val20;
-                    HOperatorSet.CountSeconds(out end_val20);
+                    HTuple endTime;
+                    HOperatorSet.CountSeconds(out endTime);
                     // ReadCodeModel is only created inside the model loop. If DataCodelname is
                     // empty it is still null here, but that line is only reached when L_result[0]
                     // did not already throw.
                     ReadCodeModel.ClearDataCode2dModel();
                     // CountSeconds returns seconds, so the difference is multiplied by 1000 to
                     // show the run time in milliseconds, rounded to 5 decimals.
-                    UI_DataCode.Instance.cTextBox1.TextStr = Math.Round((double)(1000 * (end_val20 - end_val67)), 5).ToString();
+                    UI_DataCode.Instance.cTextBox1.TextStr = Math.Round((double)(1000 * (endTime - startTime)), 5).ToString();
                 }
 
                 return true;
