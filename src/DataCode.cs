@@ -159,9 +159,9 @@ namespace ZenviNo
             // A model is written and registered under the lowest free number.
             void SaveModel(HDataCode2D model)
             {
-                model.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                DataCodelname.Add("模板." + randnum());
-                UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                model.WriteDataCode2dModel(DatacodeModel + "模板." + GetFreeModelNumber() + ".dcm");
+                DataCodelname.Add("模板." + GetFreeModelNumber());
+                UI_DataCode.Instance.Modelselect.Items.Add("模板." + GetFreeModelNumber());
             }
             if (m_SymbolXLDs == null)
                 m_SymbolXLDs = new HXLDCont();
@@ -239,12 +239,12 @@ namespace ZenviNo
 
                 if (DecodedDataStrings.Length > 0)
                 {
-                    // randnum is called again for the file name, the list and the combo box. The
+                    // GetFreeModelNumber is called for the file name, the list and the combo box. The
                     // number is only computed before the new item is added to the combo box, so
                     // all three calls return the same number.
-                    DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + "模板." + randnum() + ".dcm");
-                    DataCodelname.Add("模板." + randnum());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + randnum());
+                    DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + "模板." + GetFreeModelNumber() + ".dcm");
+                    DataCodelname.Add("模板." + GetFreeModelNumber());
+                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + GetFreeModelNumber());
                 }
                 // Each fallback is tried until some symbology decodes, and keeps its model only
                 // when its own search decoded.
@@ -365,7 +365,7 @@ namespace ZenviNo
         /// 获取未被使用的最小模板编号
         /// </summary>
         /// <returns></returns>
-        internal int randnum()
+        internal int GetFreeModelNumber()
         {
             int m = 0;
             int n = 0;
