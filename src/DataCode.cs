@@ -157,6 +157,9 @@ namespace ZenviNo
             // directory. Every read, write and delete builds its path from this field.
             DatacodeModel = Path.Combine(Environment.CurrentDirectory, @"DataCodeModel\");
             // A model is written and registered under the lowest free number.
+            // GetFreeModelNumber is called for the file name, the list and the combo box. The
+            // number is only computed before the new item is added to the combo box, so
+            // all three calls return the same number.
             void SaveModel(HDataCode2D model)
             {
                 model.WriteDataCode2dModel(DatacodeModel + "模板." + GetFreeModelNumber() + ".dcm");
@@ -238,14 +241,7 @@ namespace ZenviNo
                 m_SymbolXLDs = DataMatrixECC200ID.FindDataCode2d(outputImage, "train", "all", out ResultHandles, out DecodedDataStrings);
 
                 if (DecodedDataStrings.Length > 0)
-                {
-                    // GetFreeModelNumber is called for the file name, the list and the combo box. The
-                    // number is only computed before the new item is added to the combo box, so
-                    // all three calls return the same number.
-                    DataMatrixECC200ID.WriteDataCode2dModel(DatacodeModel + "模板." + GetFreeModelNumber() + ".dcm");
-                    DataCodelname.Add("模板." + GetFreeModelNumber());
-                    UI_DataCode.Instance.Modelselect.Items.Add("模板." + GetFreeModelNumber());
-                }
+                    SaveModel(DataMatrixECC200ID);
                 // Each fallback is tried until some symbology decodes, and keeps its model only
                 // when its own search decoded.
                 if (DecodedDataStrings.Length == 0)
